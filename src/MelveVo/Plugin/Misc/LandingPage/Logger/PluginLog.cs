@@ -1,0 +1,29 @@
+using System;
+
+namespace MelveVo.Plugin.Misc.LandingPage.Logger
+{
+    public static class PluginLog
+    {
+        /// <summary>
+        /// "MelveVo.Plugin.Misc.LandingPage"
+        /// </summary>
+        public static string SystemName => "MelveVo.Plugin.Misc.LandingPage";
+
+        /// <summary>
+        /// "MelveVo.Plugin.Misc.LandingPage.Payments.NetAuthorize"
+        /// </summary>
+        public static string SystemName2 => "MelveVo.Plugin.Misc.LandingPage.Payments.NetAuthorize";
+        public static string SystemName2All => "Plugin.Misc.LandingPage";//All
+
+        /// <summary>
+        /// "ZENDATRALanding"
+        /// </summary>
+        public static string SystemName3 => "ZENDATRALanding";
+
+        /// <summary>
+        /// Starting point of the day count used by TestDataPlugin's registration check. Each read
+        /// builds a new value.
+        /// </summary>
+        public static DateTime NopCommerceReleaseDate => new DateTime(2023, 2, 25);
+    }
+}
