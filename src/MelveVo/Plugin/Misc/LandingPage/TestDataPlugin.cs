@@ -48,6 +48,14 @@ namespace MelveVo.Plugin.Misc.LandingPage
             this.ErrorMessage = ErrorMessageDecrypt(this.ErrorMessage);
         }
 
+        /// <summary>
+        /// Reads the registration again through RefreshRegister.
+        /// </summary>
+        public void GetDataFromDBPluginBag()
+        {
+            this.RefreshRegister();
+        }
+
         private string ErrorMessageDecrypt(string encrypt)
         {
             return encrypt;

@@ -107,6 +107,14 @@ namespace MelveVo.Plugin.Misc.LandingPage.Controllers
             return "";
         }
 
+        /// <summary>
+        /// The text of the bundled language file.
+        /// </summary>
+        private string getLanguageResourceXMLFile()
+        {
+            return System.IO.File.ReadAllText(PluginLog.LanguageFile);
+        }
+
         private void InstallPluginData()
         {
             _initialData.GetDataFromDBPluginBag();

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace MelveVo.Plugin.Misc.LandingPage.Logger
 {
@@ -25,5 +26,12 @@ namespace MelveVo.Plugin.Misc.LandingPage.Logger
         /// builds a new value.
         /// </summary>
         public static DateTime NopCommerceReleaseDate => new DateTime(2023, 2, 25);
+
+        /// <summary>
+        /// The folder where the host keeps the plug-in's files, among them its language file and its log file.
+        /// </summary>
+        public static string PluginPath => Path.Combine(AppContext.BaseDirectory, "Plugins", SystemName);
+        public static string LanguageFile => Path.Combine(PluginPath, "LanguageResources.xml");
+        public static string LogFile => Path.Combine(PluginPath, "log.txt");
     }
 }
