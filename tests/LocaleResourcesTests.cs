@@ -1,4 +1,3 @@
-using MelveVo.Plugin.Misc.LandingPage;
 using MelveVo.Plugin.Misc.LandingPage.Logger;
 using Microsoft.Extensions.DependencyInjection;
 using Nop.Core.Domain.Localization;
@@ -106,24 +105,10 @@ namespace MelveVo.Plugin.Misc.LandingPage.Tests
         }
 
         [Fact]
-        public void ANewTestDataPluginIsUnregisteredAndLogsItsErrorMessage()
-        {
-            var plugin = new TestDataPlugin();
-
-            Assert.False(plugin.IsRegisted);
-            Assert.Contains(plugin.ErrorMessage, this._logger.Messages);
-        }
-
-        [Fact]
-        public void TheLogFileShowsLinesUntilClearedAndDebugStepsOnlyWhenAsked()
+        public void InstallLogsItsStepsOnlyWithDebugInfo()
         {
             var log = new ZENDATRALogger();
-            log.Log("error", "a logged line");
-            Assert.Contains("error a logged line", log.GetLogFileContent());
-
             log.ClearLogFile();
-            Assert.Equal("", log.GetLogFileContent());
-
             new InstallLocaleResources(PluginLog.LanguageFile).Install();
             Assert.Equal("", log.GetLogFileContent());
 

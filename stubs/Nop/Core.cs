@@ -55,4 +55,12 @@ namespace Nop.Core.Infrastructure
             return this._serviceProvider.GetRequiredService<T>();
         }
     }
+
+    /// <summary>
+    /// A plug-in's startup: the host calls it with its services before it builds them.
+    /// </summary>
+    public interface INopStartup
+    {
+        void ConfigureServices(IServiceCollection services);
+    }
 }

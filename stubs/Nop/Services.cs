@@ -1,4 +1,4 @@
-// Stand-in for the host's Nop.Services: the store's log in memory and on the console, and empty services that the plug-in's controller only takes.
+// Stand-in for the host's Nop.Services: the store's log in memory and on the console, empty services that the plug-in's controller only takes, and the plug-in's base class.
 using System;
 using System.Collections.Concurrent;
 
@@ -47,5 +47,34 @@ namespace Nop.Services.Messages
 {
     public interface INotificationService
     {
+    }
+}
+
+namespace Nop.Services.Plugins
+{
+    /// <summary>
+    /// What the host calls on a plug-in.
+    /// </summary>
+    public interface IPlugin
+    {
+        string GetConfigurationPageUrl();
+        void Install();
+        void Uninstall();
+    }
+
+    public abstract class BasePlugin : IPlugin
+    {
+        public virtual string GetConfigurationPageUrl()
+        {
+            return null;
+        }
+
+        public virtual void Install()
+        {
+        }
+
+        public virtual void Uninstall()
+        {
+        }
     }
 }
