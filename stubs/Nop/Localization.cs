@@ -44,7 +44,12 @@ namespace Nop.Services.Localization
 
         public LocaleStringResource GetLocaleStringResourceByName(string resourceName, int languageId, bool logIfNotFound = true)
         {
-            return this._resources.FirstOrDefault(r => r.LanguageId == languageId && string.Equals(r.ResourceName, resourceName, StringComparison.OrdinalIgnoreCase));
+            return this._resources.FirstOrDefault(r => IsNamed(r, resourceName, languageId));
+        }
+
+        private static bool IsNamed(LocaleStringResource resource, string resourceName, int languageId)
+        {
+            return resource.LanguageId == languageId && string.Equals(resource.ResourceName, resourceName, StringComparison.OrdinalIgnoreCase);
         }
 
         public void InsertLocaleStringResource(LocaleStringResource resource)
@@ -60,7 +65,7 @@ namespace Nop.Services.Localization
 
         public void DeleteLocaleStringResource(LocaleStringResource resource)
         {
-            this._resources.RemoveAll(r => r.LanguageId == resource.LanguageId && string.Equals(r.ResourceName, resource.ResourceName, StringComparison.OrdinalIgnoreCase));
+            this._resources.RemoveAll(r => IsNamed(r, resource.ResourceName, resource.LanguageId));
         }
 
         /// <summary>
