@@ -4,6 +4,7 @@ using Nop.Core.Domain.Localization;
 using Nop.Core.Infrastructure;
 using Nop.Services.Localization;
 using Nop.Services.Logging;
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -91,9 +92,23 @@ namespace MelveVo.Plugin.Misc.LandingPage.Tests
         }
 
         [Fact]
-        public void InstallStopsAtAResourceWithoutValueAndLogsTheError()
+        public void InstallLogsTheErrorOfAFileWithoutResourcesAndStopsAtAResourceWithoutValue()
         {
             var path = Path.GetTempFileName();
+            File.WriteAllText(path, "<Language></Language>");
+            var console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                new InstallLocaleResources(path).Install();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Contains("(xml root node \"Language/LocaleResource\" does not exist)", output.ToString());
+
             File.WriteAllText(path, "<Language><LocaleResource Name=\"A\"><Value>1</Value></LocaleResource>"
                 + "<LocaleResource Name=\"B\"></LocaleResource><LocaleResource Name=\"C\"><Value>3</Value></LocaleResource></Language>");
 

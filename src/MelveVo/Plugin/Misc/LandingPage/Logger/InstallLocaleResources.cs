@@ -134,17 +134,15 @@ namespace MelveVo.Plugin.Misc.LandingPage.Logger
 
                         var toMergeResourcesxml = toMergeResourcesdoc.SelectNodes(@"//Language/LocaleResource");
                         LogMessage($"toMergeResourcesxml.Count: {toMergeResourcesxml.Count}");
-                        // With no matching node, the indexer returns null and this line throws.
-                        // The catch below logs the error, so the checks after this line are not
-                        // reached.
-                        var ss2 = toMergeResourcesxml[0].SelectNodes(@"//ResourceName");
-                        LogMessage($"ResourceName.Count: {ss2.Count}");
-
-                        if (toMergeResourcesxml == null)
+                        // SelectNodes gives an empty list, not null, when no node matches.
+                        if (toMergeResourcesxml == null || toMergeResourcesxml.Count == 0)
                         {
                             LogMessage($"toMergeResourcesxml resource null");
                             throw new Exception("xml root node \"Language/LocaleResource\" does not exist");
                         }
+
+                        var ss2 = toMergeResourcesxml[0].SelectNodes(@"//ResourceName");
+                        LogMessage($"ResourceName.Count: {ss2.Count}");
 
                         var nodelocaleResources = toMergeResourcesxml[0].SelectNodes(@"//Language/LocaleResource");
                         if (nodelocaleResources == null)
