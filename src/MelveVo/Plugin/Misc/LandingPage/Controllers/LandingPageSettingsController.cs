@@ -39,14 +39,14 @@ namespace MelveVo.Plugin.Misc.LandingPage.Controllers
             IPermissionService permissionService,
             ILocalizationService localizationService,
             IStoreContext storeContext,
-            TestDataPlugin vsn
+            TestDataPlugin initialData
         )
         {
             this._settingService = settingService;
             this._permissionService = permissionService;
             this._localizationService = localizationService;
             this._storeContext = storeContext;
-            this._initialData = vsn;
+            this._initialData = initialData;
             _fsnLogger = new ZENDATRALogger();
 
             // Only the exact string "1" marks the language resources as installed; any other value
