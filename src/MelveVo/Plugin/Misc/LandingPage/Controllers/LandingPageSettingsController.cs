@@ -122,8 +122,7 @@ namespace MelveVo.Plugin.Misc.LandingPage.Controllers
 
         private IList<String> getResourceList()
         {
-            var resourceList = new MelveVo.Plugin.Misc.LandingPage.Models.LandingPageSettingsDBResourceList(true).GetResources();
-            return resourceList;
+            return new LandingPageSettingsDBResourceList(true).GetResources();
         }
 
         #endregion Utilities
