@@ -59,32 +59,32 @@ namespace MelveVo.Plugin.Misc.LandingPage.Logger
         /// <summary>
         /// Install/Update a language resource based on name and value given.
         /// </summary>
-        /// <param name="localization">ILocalizationService</param>
-        /// <param name="language">Language</param>
+        /// <param name="localizationService">ILocalizationService</param>
+        /// <param name="languageService">ILanguageService</param>
         /// <param name="resName">Resource name</param>
         /// <param name="resValue">Resource value</param>
         /// <param name="updateExisting">Update resources if already exists</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void InstallOrUpdateLocaleResource(ILocalizationService localization,
-           ILanguageService language, string resName, string resValue, bool updateExisting = true)
+        private void InstallOrUpdateLocaleResource(ILocalizationService localizationService,
+           ILanguageService languageService, string resName, string resValue, bool updateExisting = true)
         {
             LogMessage($"Function InstallOrUpdateLocaleResource start.");
             // The language id is fixed at 2. Missing or non-"en" languages are skipped without any
             // log entry or exception.
-            Language newlanguage = language.GetLanguageById(2);
+            Language newlanguage = languageService.GetLanguageById(2);
             if (newlanguage != null)
             {
                 LogMessage($"newlanguage not null.");
                 if (newlanguage.UniqueSeoCode == "en") {
                     LogMessage($"newlanguage.UniqueSeoCode is en.");
-                    var lsr = localization.GetLocaleStringResourceByName(resName, newlanguage.Id, true);
+                    var lsr = localizationService.GetLocaleStringResourceByName(resName, newlanguage.Id, true);
                     // An existing resource is overwritten only when updateExisting is true. When
                     // it is false, the stored value stays as it is.
                     if (lsr == null)
                     {
                         //insert
                         LogMessage($"insert");
-                        localization.InsertLocaleStringResource(
+                        localizationService.InsertLocaleStringResource(
                             new LocaleStringResource
                             {
                                 LanguageId = newlanguage.Id,
@@ -97,7 +97,7 @@ namespace MelveVo.Plugin.Misc.LandingPage.Logger
                         //update
                         lsr.ResourceValue = resValue;
                         LogMessage($"update");
-                        localization.UpdateLocaleStringResource(lsr);
+                        localizationService.UpdateLocaleStringResource(lsr);
                     }
                 }
             }
@@ -212,10 +212,10 @@ namespace MelveVo.Plugin.Misc.LandingPage.Logger
             LogMessage($"Function UnInstall start.");
             //locale resources
             LogMessage($"{this._filepath} start deleting locale resources with mask {languageResourceMask}");
-            var context = EngineContext.Current.Resolve<ILocalizationService>();
+            var localizationService = EngineContext.Current.Resolve<ILocalizationService>();
             // Language id 2 is used whatever its SEO code, unlike the install path, which also
             // requires "en".
-            var resources = context.GetAllResources(2);
+            var resources = localizationService.GetAllResources(2);
             if (resources != null)
             {
                 foreach (var resource in resources)
@@ -224,7 +224,7 @@ namespace MelveVo.Plugin.Misc.LandingPage.Logger
                     // resource of the language, and a null mask throws.
                     if(resource.ResourceName.StartsWith(languageResourceMask))
                     {
-                        context.DeleteLocaleStringResource(resource);
+                        localizationService.DeleteLocaleStringResource(resource);
                     }
                 }
             }
