@@ -126,11 +126,11 @@ namespace MelveVo.Plugin.Misc.LandingPage.Logger
                     if (!string.IsNullOrEmpty(languageXml))
                     {
                         //merged into the main
-                        var ss = languageXml.Replace("resx", "nopres");
+                        var resourcesXml = languageXml.Replace("resx", "nopres");
                         // Logs the full file content when debug is on.
-                        LogMessage($"install resource :{ss}.");
+                        LogMessage($"install resource :{resourcesXml}.");
                         var toMergeResourcesdoc = new XmlDocument();
-                        toMergeResourcesdoc.LoadXml(ss);
+                        toMergeResourcesdoc.LoadXml(resourcesXml);
 
                         var toMergeResourcesxml = toMergeResourcesdoc.SelectNodes(@"//Language/LocaleResource");
                         LogMessage($"toMergeResourcesxml.Count: {toMergeResourcesxml.Count}");
@@ -141,8 +141,8 @@ namespace MelveVo.Plugin.Misc.LandingPage.Logger
                             throw new Exception("xml root node \"Language/LocaleResource\" does not exist");
                         }
 
-                        var ss2 = toMergeResourcesxml[0].SelectNodes(@"//ResourceName");
-                        LogMessage($"ResourceName.Count: {ss2.Count}");
+                        var resourceNameNodes = toMergeResourcesxml[0].SelectNodes(@"//ResourceName");
+                        LogMessage($"ResourceName.Count: {resourceNameNodes.Count}");
 
                         var nodelocaleResources = toMergeResourcesxml[0].SelectNodes(@"//Language/LocaleResource");
                         if (nodelocaleResources == null)
