@@ -86,8 +86,8 @@ namespace MelveVo.Plugin.Misc.LandingPage.Controllers
 
                 // Only LocaleResource elements directly under a Language root element are
                 // searched. If a Name appears more than once, the first entry's Text is returned.
-                var root = xmldoc.SelectNodes("/Language/LocaleResource");
-                foreach (XmlNode xn in root)
+                var localeResources = xmldoc.SelectNodes("/Language/LocaleResource");
+                foreach (XmlNode xn in localeResources)
                 {
                     // An entry with no Text or Name child throws here. The catch below logs the
                     // message, and the lookup then returns an empty string.
